@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class PointUnhook : MonoBehaviour {
+
+	bool isEnter;
+	float timer;
+
+	private void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "Player")
+		{
+			isEnter = true;
+		}
+	}
+
+	private void OnTriggerExit(Collider other)
+	{
+		if (other.tag == "Player")
+		{
+			isEnter = false;
+            // Timer starts at zero, so the first visit fires almost at once; after leaving, the
+            // player must stay two seconds.
+            timer = 2f;
+		}
+	}
+
+
+	private void OnTriggerStay(Collider other)
+	{
+		if (isEnter && GameManager.Instance.cargoUp)
+		{
+            if (timer < 0f)
+            {
+                // Fires once per entry; isStay makes the next unhook finish the delivery.
+                isEnter = false;            
+                GameManager.Instance.isStay = true;
+                Messager.Instance.ShowMsg("Unhook Cargo!");
+            }
+            else
+            {
+                timer -= Time.deltaTime;
+            }
+		}
+	}
+}
