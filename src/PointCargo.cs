@@ -15,13 +15,15 @@ public class PointCargo : MonoBehaviour {
         if (other.tag == "Player")
         {
             isEnter = true;
+            GameManager.Instance.OnInfoPanel(trailer.numCity, trailer.money, trailer.cargoName);
         }
     }
 
 
     void Up()
     {
-
+        joint.connectedBody = player.GetComponent<Rigidbody>();
+        GameManager.Instance.UpCargo(trailer);
     }
 
     private void OnTriggerStay(Collider other)

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PointUnhook : MonoBehaviour {
 
 	bool isEnter;
-	float timer;
+	float timer = 2f;
 
 	private void OnTriggerEnter(Collider other)
 	{
@@ -18,8 +18,7 @@ public class PointUnhook : MonoBehaviour {
 		if (other.tag == "Player")
 		{
 			isEnter = false;
-            // Timer starts at zero, so the first visit fires almost at once; after leaving, the
-            // player must stay two seconds.
+            // Timer starts at two, as here, so every visit needs two seconds in the zone.
             timer = 2f;
 		}
 	}

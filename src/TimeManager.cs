@@ -20,10 +20,10 @@ public class TimeManager : MonoBehaviour
                 TimeOver();
             }
             time = TimeSpan.FromSeconds(timer);
-            // TimeSpan text is hours:minutes:seconds, so this shows the first two fields: 90
-            // seconds gives "00:01:30", displayed as "00:01".
+            // TimeSpan text is hours:minutes:seconds, so this shows the last two fields without
+            // the seconds' fraction: 90 seconds gives "00:01:30", displayed as "01:30".
             string[] t = time.ToString().Split(":"[0]);
-            timeTxt.text = t[0] + ":" + t[1];
+            timeTxt.text = t[1] + ":" + t[2].Substring(0, 2);
         }
         
     }
