@@ -66,6 +66,7 @@ public class GameManager : MonoBehaviour {
     
     public void UnHookLostTime()
     {
+        isStay = false;
         cargoUp = false;
         arrow.HideArrow();
         cargo.UnHookDestroy(curTrailer);

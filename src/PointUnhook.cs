@@ -20,6 +20,7 @@ public class PointUnhook : MonoBehaviour {
 			isEnter = false;
             // Timer starts at two, as here, so every visit needs two seconds in the zone.
             timer = 2f;
+            GameManager.Instance.isStay = false;
 		}
 	}
 
@@ -30,7 +31,7 @@ public class PointUnhook : MonoBehaviour {
 		{
             if (timer < 0f)
             {
-                // Fires once per entry; isStay makes the next unhook finish the delivery.
+                // Fires once per entry; isStay makes an unhook before leaving finish the delivery.
                 isEnter = false;            
                 GameManager.Instance.isStay = true;
                 Messager.Instance.ShowMsg("Unhook Cargo!");

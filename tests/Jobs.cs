@@ -111,6 +111,7 @@ public class Jobs {
         Assert.DoesNotContain("message", Hooked("drive drop2", "wait 1"));
         Assert.Contains("message=\"Unhook Cargo!\" a=0", Then("wait 1.1"));
         Assert.DoesNotContain("message", Then("wait 4.5"));
+        Assert.DoesNotContain("win:", Then("drive road", "click unhook"));
     }
 
     [Fact]
@@ -139,9 +140,10 @@ public class Jobs {
     [Fact]
     public void TimeOutLosesTheTrailer()
     {
-        Assert.Contains("lose: lost=", Play("click play", "wait 1", "drive cargo3", "wait 3.1", "wait 62"));
+        Assert.Contains("lose: lost=", Play("click play", "wait 1", "drive cargo3", "wait 3.1", "drive drop1", "wait 62"));
         Assert.Null(GameObject.Find("trailer3"));
         Assert.Equal(1, PlayerPrefs.GetInt("trailer2"));
+        Assert.DoesNotContain("win:", Then("wait 5", "drive cargo1", "wait 3.1", "drive road", "click unhook"));
     }
 
     [Fact]
