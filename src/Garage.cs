@@ -78,7 +78,7 @@ public class Garage : MonoBehaviour {
         {
             charTxt[i].text = charTruck[i].ToString() + "/10";
             // fillAmount runs from 0 to 1, so level 7 fills 0.7.
-            charImg[i].fillAmount = (float)charTruck[i] / 10f;
+            charImg[i].fillAmount = charTruck[i] / 10f;
             // This method only hides buttons and never shows them again.
             if (charTruck[i] >= 10)
                 btns[i].SetActive(false);
