@@ -99,7 +99,7 @@ public class GameManager : MonoBehaviour {
         loseC.enabled = true;
     }
 
-    public void OnInfoPanel(int _city, int _money, string str)
+    public void OnInfoPanel(int _city, int _money, string cargoName)
 	{
         // The info panel is not shown while a trailer is hooked.
         if (!cargoUp)
@@ -123,7 +123,7 @@ public class GameManager : MonoBehaviour {
             }
             numCity.text = "Destination: " + city;
             money.text = "Reward: " + _money.ToString();
-            descrTxt.text = "Cargo: " + str;
+            descrTxt.text = "Cargo: " + cargoName;
         }
 
     }

@@ -15,20 +15,20 @@ public class MenuController : MonoBehaviour {
         Application.targetFrameRate = 60;
 	}
 
-    public void StartGame(string _str)
+    public void StartGame(string sceneName)
 	{
 		// Further calls are ignored once a load has started.
 		if (!isStarting)
         {
-            StartCoroutine(LoadScene(_str));
+            StartCoroutine(LoadScene(sceneName));
             isStarting = true;
         }
     }
 
-    IEnumerator LoadScene(string str)
+    IEnumerator LoadScene(string sceneName)
 	{
         txtLoad.gameObject.SetActive(true);
-        AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(str);
+        AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(sceneName);
         // A dot is added every 0.15 seconds, one full cycle per 0.6 seconds, until the scene
         // finishes loading.
         while (!asyncLoad.isDone)

@@ -16,9 +16,9 @@ public class Messager : MonoBehaviour {
         instance = this;
     }
 
-    public void ShowMsg(string str)
+    public void ShowMsg(string msg)
 	{
-        txtMsg.text = str;
+        txtMsg.text = msg;
         StartCoroutine(ShowTextCor());
     }
 
